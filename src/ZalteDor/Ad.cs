@@ -40,7 +40,7 @@ namespace ZalteDor
 
 		private void Start()
 		{
-			
+			AdsSettings.RegisterAd(this);
 		}
 
 		protected static bool CanPlayAds()

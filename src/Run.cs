@@ -1,0 +1,5 @@
+public class Run
+{
+	public bool success;
+	public bool usedSecondChance;
+}

@@ -1,0 +1,4 @@
+public sealed class SettingsPage : Page<SettingsPage>
+{
+
+}
