@@ -15,6 +15,7 @@ public static class Program
 
 		Say("A round starts and is lost");
 		Neuron.StartRun(new Run());
+		Say("Settings button shown: " + SettingsButton.Instance.gameObject.activeSelf);
 		Neuron.EndRun();
 		Engine.Run(1f);
 		Say("Continue page shown: " + ContinuePage.Instance.gameObject.activeSelf);

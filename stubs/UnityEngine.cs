@@ -318,14 +318,7 @@ namespace UnityEngine
 				if (method == null)
 					continue;
 
-				try
-				{
-					method.Invoke(target, null);
-				}
-				catch (TargetInvocationException exception)
-				{
-					System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(exception.InnerException).Throw();
-				}
+				method.Invoke(target, null);
 				return;
 			}
 		}

@@ -76,6 +76,8 @@ public class RoundEndTests
 	{
 		Game.Start();
 		LoseRound();
+		ContinuePage.Instance.OnPointerDown(null);
+		Assert.False(Refreshed());
 		Engine.Run(1.1f);
 		ContinuePage.Instance.OnPointerDown(null);
 
