@@ -21,10 +21,11 @@ public static class Game
 			.SelectMany(type => BaseTypes(type)).Distinct().Where(type => type != typeof(PlayerPrefs));
 		foreach (FieldInfo field in types.SelectMany(type => type.GetFields(STATICS)).Where(field => !field.IsLiteral))
 		{
+			MethodInfo clear = field.FieldType.GetMethod("Clear", Type.EmptyTypes);
 			if (!field.IsInitOnly)
 				field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
-			else if (field.FieldType.GetMethod("Clear", Type.EmptyTypes) != null)
-				field.FieldType.GetMethod("Clear", Type.EmptyTypes).Invoke(field.GetValue(null), null);
+			else if (clear != null)
+				clear.Invoke(field.GetValue(null), null);
 		}
 	}
 
