@@ -7,8 +7,8 @@ public static class Ads
 	/// </summary>
 	public static bool IsRewardedVideoAvailable()
 	{
-		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+		using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+		using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
 		return jo.Call<bool>("isRewardedVideoAvailable");
 	}
 }

@@ -71,8 +71,8 @@ public class ContinuePage : Page<ContinuePage>, IPointerDownHandler
         // Disabling stops Update, so the countdown ending while the video plays cannot abort the
         // round.
         enabled = false;
-        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
         // The object's name goes to the Activity so the native side can name this GameObject.
         jo.Call("showVideo",new object[] { transform.name });//获取游戏对象上的名称
     }

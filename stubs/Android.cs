@@ -6,8 +6,13 @@ using System;
 
 namespace UnityEngine
 {
-	public class AndroidJavaObject
+	public class AndroidJavaObject : IDisposable
 	{
+		public void Dispose()
+		{
+			// No native reference to release in the stand-in.
+		}
+
 		public void Call(string methodName, params object[] args)
 		{
 			Call<object>(methodName, args);

@@ -134,6 +134,8 @@ public class AdsTests
 	{
 		Game.Start();
 		Assert.Equal(ProvideMode.Full, AdsSettings.GetProvideMode());
+		int created = 0;
+		MoPubManager.OnAdLoadedEvent += (adUnit, height) => created++;
 		Banner.Show();
 
 		AdsSettings.SetProvideMode((ProvideMode)1);
@@ -141,7 +143,9 @@ public class AdsTests
 		Assert.Empty(MoPubAndroid.Banners);
 		AdsSettings.SetProvideMode(ProvideMode.Full);
 		Assert.True(Interstitial.IsLoaded());
+		AdsSettings.SetProvideMode(ProvideMode.Full);
 		Assert.NotEmpty(MoPubAndroid.Banners);
+		Assert.Equal(2, created);
 
 		AdsSettings.SetProvideMode((ProvideMode)1);
 		Game.Restart();

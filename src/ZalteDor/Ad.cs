@@ -305,13 +305,6 @@ namespace ZalteDor
 			callback.OnBannerNotLoaded();
 		}
 
-		public override void Enable()
-		{
-			base.Enable();
-			if (showing != ShowingState.Forbidden)
-				MoPubAndroid.CreateBanner(AD_UNIT, MoPubBase.AdPosition.BottomCenter);
-		}
-
 		public override void Disable()
 		{
 			base.Disable();
