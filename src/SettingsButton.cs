@@ -8,7 +8,7 @@ public sealed class SettingsButton : SingletonButton<SettingsButton>
 	/// <summary>
 	/// Hidden while a round runs; shown again only when the page refreshes.
 	/// </summary>
-	protected override void OnStartRun(Run slide)
+	protected override void OnStartRun(Run run)
 	{
 		Hide();
 	}
