@@ -63,8 +63,8 @@ namespace ZalteDor
 		{
 			if (!initialized)
 			{
-				// Read once and cached; a missing saved value falls back to 2.
-				provideMode = (ProvideMode)Data.LoadInt(PROVIDE_MODE_KEY, 2);
+				// Read once and cached; a missing saved value falls back to Full.
+				provideMode = (ProvideMode)Data.LoadInt(PROVIDE_MODE_KEY, (int)ProvideMode.Full);
 				initialized = true;
 			}
 
