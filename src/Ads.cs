@@ -7,8 +7,8 @@ public static class Ads
 	/// </summary>
 	public static bool IsRewardedVideoAvailable()
 	{
-		using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-		return jo.Call<bool>("isRewardedVideoAvailable");
+		using AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+		using AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+		return activity.Call<bool>("isRewardedVideoAvailable");
 	}
 }

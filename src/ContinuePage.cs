@@ -71,10 +71,10 @@ public class ContinuePage : Page<ContinuePage>, IPointerDownHandler
         // Disabling stops Update, so the countdown ending while the video plays cannot abort the
         // round.
         enabled = false;
-        using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        using AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
         // The object's name goes to the Activity so the native side can name this GameObject.
-        jo.Call("showVideo",new object[] { transform.name });//获取游戏对象上的名称
+        activity.Call("showVideo",new object[] { transform.name });//获取游戏对象上的名称
     }
 	private void ValidateContinue()
 	{
