@@ -19,8 +19,8 @@ public sealed class MoPubAndroid : MoPubBase
 	public static void InitializeSdk(string adUnitId)
 	{
 		IsSdkInitialized = true;
-		if (MoPubManager.OnSdkInitalizedEvent != null)
-			MoPubManager.OnSdkInitalizedEvent(adUnitId);
+		if (MoPubManager.OnSdkInitializedEvent != null)
+			MoPubManager.OnSdkInitializedEvent(adUnitId);
 	}
 
 	public static void LoadBannerPluginsForAdUnits(string[] adUnitIds)
@@ -78,7 +78,7 @@ public sealed class MoPubAndroid : MoPubBase
 /// </summary>
 public static class MoPubManager
 {
-	public static Action<string> OnSdkInitalizedEvent;
+	public static Action<string> OnSdkInitializedEvent;
 	public static Action<string, float> OnAdLoadedEvent;
 	public static Action<string, string> OnAdFailedEvent;
 	public static Action<string> OnAdClickedEvent;

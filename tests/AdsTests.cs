@@ -17,7 +17,7 @@ public class AdsTests
 		PlayerPrefs.DeleteAll();
 		JuiceGDPR.Answer(true);
 		int starts = 0;
-		MoPubManager.OnSdkInitalizedEvent += message => starts++;
+		MoPubManager.OnSdkInitializedEvent += message => starts++;
 		Scene.Load();
 
 		Assert.Equal(1, starts);

@@ -28,7 +28,7 @@ namespace ZalteDor
 				ad.Disable();
 				// Each ad waits for the SDK startup event to enable itself; until then it stays
 				// disabled.
-				MoPubManager.OnSdkInitalizedEvent += ad.OnMoPubInitialized;
+				MoPubManager.OnSdkInitializedEvent += ad.OnMoPubInitialized;
 
 				// Only the first ad registered before startup sets up the consent callback and
 				// starts the SDK, so startup happens once.
