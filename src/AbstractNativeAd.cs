@@ -5,8 +5,4 @@ using UnityEngine;
 /// </summary>
 public abstract class AbstractNativeAd : MonoBehaviour
 {
-	protected AbstractNativeAd()
-	{
-
-	}
 }

@@ -6,8 +6,4 @@ using UnityEngine.UI;
 /// </summary>
 public class FacebookNativeAd : AbstractNativeAd
 {
-	public FacebookNativeAd()
-	{
-
-	}
 }

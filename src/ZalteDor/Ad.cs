@@ -27,11 +27,6 @@ namespace ZalteDor
 		protected abstract void CallOnLoaded(I callback);
 		protected abstract void CallOnNotLoaded(I callback);
 
-		protected Ad()
-		{
-
-		}
-
 		protected override void Awake()
 		{
 			base.Awake();
@@ -256,11 +251,6 @@ namespace ZalteDor
 		private enum ShowingState { Forbidden, Allowed, Showing }
 		private static ShowingState showing;
 
-		public Banner()
-		{
-
-		}
-
 		public float GetHeight()
 		{
 			return height;
@@ -366,11 +356,6 @@ namespace ZalteDor
 		private static float lastDisplayTime;
 		private static int gamesInARow;
 		public static System.Action OnComplete;
-
-		public Interstitial()
-		{
-			
-		}
 
 		public override string GetAdUnit()
 		{
